@@ -15,7 +15,6 @@ using System.IO;
 using System.Diagnostics;
 using MahApps.Metro.Controls;
 using System.Windows.Controls.Primitives;
-using MahApps.Metro.Actions;
 using MahApps.Metro.Controls.Dialogs;
 using System.Net;
 using System.Xml;
