@@ -642,8 +642,8 @@ namespace Ralranex
                         }
                         if (File.ReadAllText("lib/speak.txt") != "")
                         {
-                            RALRANEX_AI.Speak(File.ReadAllText("lib/speak.txt"));
-                            label1.Content = File.ReadAllText("lib/speak.txt");
+                            RALRANEX_AI.Speak(File.ReadAllText("lib/speak.txt").Replace("%!0NME0!%", Globals.userName));
+                            label1.Content = File.ReadAllText("lib/speak.txt").Replace("%!0NME0!%", Globals.userName);
                         }
 
                         if (File.ReadAllText("lib/openPro.txt") != "")
@@ -785,8 +785,8 @@ namespace Ralranex
                         }
                         if (File.ReadAllText("lib/speak.txt") != "")
                         {
-                            RALRANEX_AI.Speak(File.ReadAllText("lib/speak.txt"));
-                            label1.Content = File.ReadAllText("lib/speak.txt");
+                            RALRANEX_AI.Speak(File.ReadAllText("lib/speak.txt").Replace("%!0NME0!%", Globals.userName));
+                            label1.Content = File.ReadAllText("lib/speak.txt").Replace("%!0NME0!%", Globals.userName);
                         }
 
                         if (File.ReadAllText("lib/openPro.txt") != "")
@@ -1415,7 +1415,7 @@ namespace Ralranex
                                 File.AppendAllText("lib/commands.txt", "File.WriteAllText(@AppDomain.CurrentDomain.BaseDirectory + " + '\u0022' + "lib/openPro.txt" + '\u0022' + ", @" + '\u0022' + line + '\u0022' + ");" + Environment.NewLine);
                                 if (Globals.isMod)
                                 {
-                                    Globals.modDelString = Globals.modDelString + ("File.WriteAllText(@AppDomain.CurrentDomain.BaseDirectory + " + '\u0022' + "lib/openPro.txt" + '\u0022' + ", " + '\u0022' + line + '\u0022' + ");" + Environment.NewLine);
+                                    Globals.modDelString = Globals.modDelString + ("File.WriteAllText(@AppDomain.CurrentDomain.BaseDirectory + " + '\u0022' + "lib/openPro.txt" + '\u0022' + ", @" + '\u0022' + line + '\u0022' + ");" + Environment.NewLine);
                                 }
                                 counter++;
                             }
@@ -1438,7 +1438,7 @@ namespace Ralranex
                                 File.AppendAllText("lib/commands.txt", "File.WriteAllText(@AppDomain.CurrentDomain.BaseDirectory + " + '\u0022' + "lib/openFile.txt" + '\u0022' + ", @" + '\u0022' + line + '\u0022' + ");" + Environment.NewLine);
                                 if (Globals.isMod)
                                 {
-                                    Globals.modDelString = Globals.modDelString + ("File.WriteAllText(@AppDomain.CurrentDomain.BaseDirectory + " + '\u0022' + "lib/openFile.txt" + '\u0022' + ", " + '\u0022' + line + '\u0022' + ");" + Environment.NewLine);
+                                    Globals.modDelString = Globals.modDelString + ("File.WriteAllText(@AppDomain.CurrentDomain.BaseDirectory + " + '\u0022' + "lib/openFile.txt" + '\u0022' + ", @" + '\u0022' + line + '\u0022' + ");" + Environment.NewLine);
                                 }
                                 counter++;
                             }
@@ -1461,7 +1461,7 @@ namespace Ralranex
                                 File.AppendAllText("lib/commands.txt", "File.WriteAllText(@AppDomain.CurrentDomain.BaseDirectory + " + '\u0022' + "lib/openFolder.txt" + '\u0022' + ", @" + '\u0022' + line + '\u0022' + ");" + Environment.NewLine);
                                 if (Globals.isMod)
                                 {
-                                    Globals.modDelString = Globals.modDelString + ("File.WriteAllText(@AppDomain.CurrentDomain.BaseDirectory + " + '\u0022' + "lib/openFolder.txt" + '\u0022' + ", " + '\u0022' + line + '\u0022' + ");" + Environment.NewLine);
+                                    Globals.modDelString = Globals.modDelString + ("File.WriteAllText(@AppDomain.CurrentDomain.BaseDirectory + " + '\u0022' + "lib/openFolder.txt" + '\u0022' + ", @" + '\u0022' + line + '\u0022' + ");" + Environment.NewLine);
                                 }
                                 counter++;
                             }
@@ -1681,7 +1681,7 @@ namespace Ralranex
                         if (line.Contains("File.WriteAllText(@AppDomain.CurrentDomain.BaseDirectory"))
                         {
                             string actionItemAdd = line.Substring(0, line.IndexOf(".txt") + 1); 
-                            actionItemAdd = actionItemAdd.Substring(75, actionItemAdd.Length - 75);
+                            actionItemAdd = actionItemAdd.Substring(64, actionItemAdd.Length - 64);
                             actionItemAdd = actionItemAdd.Substring(0, actionItemAdd.Length - 1);
 
                             string actionItemText;
@@ -1741,8 +1741,8 @@ namespace Ralranex
                             if (actionItemAdd == "cmdCommand")
                             {
                                 actionItemText = line.Substring(line.IndexOf("cmdCommand.txt\", "));
-                                actionItemText = actionItemText.Substring(0, actionItemText.Length - 5);
-                                actionItemText = actionItemText.Substring(37, actionItemText.Length - 37);
+                                actionItemText = actionItemText.Substring(0, actionItemText.Length - 3);
+                                actionItemText = actionItemText.Substring(18, actionItemText.Length - 18);
 
                                 Globals.selectActionAdd = "CMD Command";
                                 System.IO.File.AppendAllText("lib/newCMD.txt", actionItemText + Environment.NewLine);
@@ -1919,7 +1919,7 @@ namespace Ralranex
                         if (line.Contains("File.WriteAllText(@AppDomain.CurrentDomain.BaseDirectory"))
                         {
                             string actionItemAdd = line.Substring(0, line.IndexOf(".txt") + 1);
-                            actionItemAdd = actionItemAdd.Substring(75, actionItemAdd.Length - 75);
+                            actionItemAdd = actionItemAdd.Substring(64, actionItemAdd.Length - 64);
                             actionItemAdd = actionItemAdd.Substring(0, actionItemAdd.Length - 1);
 
                             string actionItemText;
@@ -1978,8 +1978,8 @@ namespace Ralranex
                             if (actionItemAdd == "cmdCommand")
                             {
                                 actionItemText = line.Substring(line.IndexOf("cmdCommand.txt\", "));
-                                actionItemText = actionItemText.Substring(0, actionItemText.Length - 5);
-                                actionItemText = actionItemText.Substring(37, actionItemText.Length - 37);
+                                actionItemText = actionItemText.Substring(0, actionItemText.Length - 3);
+                                actionItemText = actionItemText.Substring(18, actionItemText.Length - 18);
 
                                 Globals.selectActionAdd = "CMD Command";
                                 System.IO.File.AppendAllText("lib/newCMD.txt", actionItemText + Environment.NewLine);

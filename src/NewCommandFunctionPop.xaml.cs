@@ -32,13 +32,14 @@ namespace Ralranex
         {
             InitializeComponent();
             // The label echoes the chosen action. Each check below reveals the label, box and any
-            // Browse button of one action, so for a value that passes none of them only this label
-            // and the disabled Done button show.
+            // Browse or Insert name button of one action, so for a value that passes none of them
+            // only this label and the disabled Done button show.
             actionCreated.Content = Application.Current.Properties["retriveNewAction"];
             if (Application.Current.Properties["retriveNewAction"] == "Speak")
             {
                 speakL1.Visibility = Visibility.Visible;
                 speakTB1.Visibility = Visibility.Visible;
+                speakB1.Visibility = Visibility.Visible;
             }
             if (Application.Current.Properties["retriveNewAction"] == "Open Program")
             {
