@@ -264,7 +264,7 @@ namespace Ralranex
                     //update check
                     Application.Current.Properties["localVersion"] = "0.3.1";
                     var location = Application.ResourceAssembly.Location;
-                    Application.Current.Properties["appLocation"] = location.Remove(location.Length - 10);
+                    Application.Current.Properties["appLocation"] = location.Remove(location.Length - 12);
 
                     File.WriteAllText("lib/Ralranex Updater/path.txt", Application.Current.Properties["appLocation"].ToString());
 
