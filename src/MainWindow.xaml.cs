@@ -668,7 +668,7 @@ namespace Ralranex
 
                         if (File.ReadAllText("lib/cmdCommand.txt") != "")
                         {
-                            Process.Start("CMD.exe", "/C " + (File.ReadAllText("lib/cmdCommand.txt") + "\""));
+                            Process.Start("CMD.exe", "/C \"" + (File.ReadAllText("lib/cmdCommand.txt") + "\""));
                         }
 
                         System.IO.File.WriteAllText(AppDomain.CurrentDomain.BaseDirectory + "lib/globalSpeech.txt", null);
@@ -811,7 +811,7 @@ namespace Ralranex
 
                         if (File.ReadAllText("lib/cmdCommand.txt") != "")
                         {
-                            Process.Start("CMD.exe", "/C " + (File.ReadAllText("lib/cmdCommand.txt") + "\""));
+                            Process.Start("CMD.exe", "/C \"" + (File.ReadAllText("lib/cmdCommand.txt") + "\""));
                         }
 
                         System.IO.File.WriteAllText(AppDomain.CurrentDomain.BaseDirectory + "lib/globalSpeech.txt", null);
@@ -1574,11 +1574,11 @@ namespace Ralranex
             OpenCommand openComFileWindow = new OpenCommand();
             openComFileWindow.ShowDialog();
 
-            Globals.modDelString = null;
-            Globals.isMod = true;
-
             if (Application.Current.Properties["openComNoClose"] == "true")
             {
+                Globals.modDelString = null;
+                Globals.isMod = true;
+
                 button1_Copy8.Content = "Save";
                 button1_Copy8.ToolTip = "Save Your Currently Open Command";
                 button1_Copy3.Content = "Cancel";
