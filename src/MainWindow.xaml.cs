@@ -268,9 +268,16 @@ namespace Ralranex
 
                     File.WriteAllText("lib/Ralranex Updater/path.txt", Application.Current.Properties["appLocation"].ToString());
 
-                    using (var client = new WebClient())
+                    try
                     {
-                        Application.Current.Properties["serverVersion"] = client.DownloadString("http://voiceapp.example/builds/latest.html");
+                        using (var client = new WebClient())
+                        {
+                            Application.Current.Properties["serverVersion"] = client.DownloadString("http://voiceapp.example/builds/latest.html");
+                        }
+                    }
+                    catch (WebException)
+                    {
+                        return;
                     }
                     var local = Application.Current.Properties["localVersion"].ToString();
                     var server = Application.Current.Properties["serverVersion"].ToString();
@@ -532,8 +539,15 @@ namespace Ralranex
                 {
 
                     Console.WriteLine("yes");
-                    _recognizer.SetInputToDefaultAudioDevice();
-                    _recognizer.RecognizeAsync(RecognizeMode.Multiple);
+                    try
+                    {
+                        _recognizer.SetInputToDefaultAudioDevice();
+                        _recognizer.RecognizeAsync(RecognizeMode.Multiple);
+                    }
+                    catch (InvalidOperationException)
+                    {
+                        // Recognition is already running from an earlier click.
+                    }
                     File.WriteAllText("lib/micWarning.txt", "1");
                     label1.Content = "LISTENING...";
                 }
@@ -619,7 +633,7 @@ namespace Ralranex
                         try
                         {
                             object ores = o.GetType().InvokeMember("DynamicCode", BindingFlags.InvokeMethod, null, o, args);
-                            DateTime curTime = (DateTime)ores;
+                            DateTime? curTime = ores as DateTime?;
                             if (Globals.debugCheck == "1")
                             {
                                 System.Windows.MessageBox.Show("Result:\r\n\r\n" + ores.ToString(), "Ralranex Command Compiler");
@@ -762,7 +776,7 @@ namespace Ralranex
                         try
                         {
                             object ores = o.GetType().InvokeMember("DynamicCode", BindingFlags.InvokeMethod, null, o, args);
-                            DateTime curTime = (DateTime)ores;
+                            DateTime? curTime = ores as DateTime?;
                             if (Globals.debugCheck == "1")
                             {
                                 System.Windows.MessageBox.Show("Result:\r\n\r\n" + ores.ToString(), "Ralranex Command Compiler");
@@ -1189,14 +1203,16 @@ namespace Ralranex
 
         private void button1_Copy8_Click(object sender, RoutedEventArgs e)
         {
-            foreach (var item in actions_List.SelectedItems.OfType<string>().ToList())
+            foreach (int index in Enumerable.Range(0, actions_List.Items.Count).Reverse().Where(n => actions_List.ItemContainerGenerator.ContainerFromIndex(n) is ListBoxItem listItem && listItem.IsSelected).ToList())
             {
+                string item = (string)actions_List.Items[index];
+                int typeIndex = actions_List.Items.OfType<string>().Take(index).Count(entry => entry == item);
                 Console.WriteLine(item);
 
                 if (item == ("Speak"))
                 {
                     List<string> fileContent = new List<string>(System.IO.File.ReadAllLines("lib/newSpeech.txt"));
-                    fileContent.RemoveAt(Globals.speakAdded);
+                    fileContent.RemoveAt(typeIndex);
                     System.IO.File.WriteAllLines("lib/newSpeech.txt", fileContent.ToArray());
                     Globals.speakAdded--;
                 }
@@ -1204,7 +1220,7 @@ namespace Ralranex
                 if (item == ("Open Program"))
                 {
                     List<string> fileContent = new List<string>(System.IO.File.ReadAllLines("lib/newProgram.txt"));
-                    fileContent.RemoveAt(Globals.programAdded);
+                    fileContent.RemoveAt(typeIndex);
                     System.IO.File.WriteAllLines("lib/newProgram.txt", fileContent.ToArray());
                     Globals.programAdded--;
                 }
@@ -1212,7 +1228,7 @@ namespace Ralranex
                 if (item == ("Open File"))
                 {
                     List<string> fileContent = new List<string>(System.IO.File.ReadAllLines("lib/newFile.txt"));
-                    fileContent.RemoveAt(Globals.fileAdded);
+                    fileContent.RemoveAt(typeIndex);
                     System.IO.File.WriteAllLines("lib/newFile.txt", fileContent.ToArray());
                     Globals.fileAdded--;
                 }
@@ -1220,7 +1236,7 @@ namespace Ralranex
                 if (item == ("Open Folder"))
                 {
                     List<string> fileContent = new List<string>(System.IO.File.ReadAllLines("lib/newFolder.txt"));
-                    fileContent.RemoveAt(Globals.folderAdded);
+                    fileContent.RemoveAt(typeIndex);
                     System.IO.File.WriteAllLines("lib/newFolder.txt", fileContent.ToArray());
                     Globals.folderAdded--;
                 }
@@ -1228,7 +1244,7 @@ namespace Ralranex
                 if (item == ("Open Website"))
                 {
                     List<string> fileContent = new List<string>(System.IO.File.ReadAllLines("lib/newWebsite.txt"));
-                    fileContent.RemoveAt(Globals.webAdded);
+                    fileContent.RemoveAt(typeIndex);
                     System.IO.File.WriteAllLines("lib/newWebsite.txt", fileContent.ToArray());
                     Globals.webAdded--;
                 }
@@ -1236,13 +1252,13 @@ namespace Ralranex
                 if (item == ("CMD Command"))
                 {
                     List<string> fileContent = new List<string>(System.IO.File.ReadAllLines("lib/newCMD.txt"));
-                    fileContent.RemoveAt(Globals.cmdAdded);
+                    fileContent.RemoveAt(typeIndex);
                     System.IO.File.WriteAllLines("lib/newCMD.txt", fileContent.ToArray());
                     Globals.cmdAdded--;
                 }
 
 
-                actions_List.Items.Remove(item);
+                actions_List.Items.RemoveAt(index);
             }
             foreach (var keyVar in keywords_List.SelectedItems.OfType<string>().ToList()) keywords_List.Items.Remove(keyVar);
             
@@ -1308,6 +1324,9 @@ namespace Ralranex
 
         private async void button1_Copy8_Click_1(object sender, RoutedEventArgs e)
         {
+            string commandsBeforeSave = File.ReadAllText("lib/commands.txt");
+            string modDelBeforeSave = Globals.modDelString;
+
             if (Globals.modDelString != null)
             {
                 string oldPath = File.ReadAllText("lib/commands.txt");
@@ -1329,7 +1348,7 @@ namespace Ralranex
             {
                 bool addVocab = true;
 
-                if (File.ReadAllText("lib/speech1.txt").Contains(item))
+                if (File.ReadAllLines("lib/speech1.txt").Contains(item))
                 {
                     addVocab = false;
                 }
@@ -1353,6 +1372,9 @@ namespace Ralranex
 
             if (createConflict)
             {
+                File.WriteAllText("lib/commands.txt", commandsBeforeSave);
+                Globals.modDelString = modDelBeforeSave;
+
                 var newMessageSettings = new MetroDialogSettings()
                 {
                     AffirmativeButtonText = "OK"
@@ -2075,7 +2097,7 @@ namespace Ralranex
         private enum RecycleFlags : uint
         {
             SHERB_NOCONFIRMATION = 0x00000001,
-            SHERB_NOPROGRESSUI = 0x00000001,
+            SHERB_NOPROGRESSUI = 0x00000002,
             SHERB_NOSOUND = 0x00000004
         }
 

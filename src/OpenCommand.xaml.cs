@@ -226,7 +226,8 @@ namespace Ralranex
             string theLoop = null;
             string[] lines = null;
             // Because newLines is joined with Environment.NewLine, a multi-name entry matches only
-            // if the file uses those same line breaks.
+            // if the file uses those same line breaks; otherwise theLoop stays null and the file
+            // is written back unchanged.
             if (contents2.Contains(newLines))
             {
                 theLoop = contents2.Substring(contents2.IndexOf(newLines));
@@ -239,7 +240,7 @@ namespace Ralranex
             }
             // Replace removes every occurrence of that block, not just the first, before the file
             // is rewritten.
-            oldLines = contents.Replace(theLoop, "");
+            oldLines = theLoop == null ? contents : contents.Replace(theLoop, "");
             File.WriteAllText("lib/commands.txt", oldLines);
             commandsList.Items.Clear();
             // The list is rebuilt with the constructor's parsing, so it reflects the file as just
