@@ -1329,7 +1329,7 @@ namespace Ralranex
 
             if (Globals.modDelString != null)
             {
-                string oldPath = File.ReadAllText("lib/commands.txt");
+                string oldPath = commandsBeforeSave;
                 string newPath = oldPath.Replace(Globals.modDelString, "");
 
                 File.WriteAllText("lib/commands.txt", newPath);
