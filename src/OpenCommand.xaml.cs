@@ -52,11 +52,11 @@ namespace Ralranex
                 Application.Current.Properties["openComNoClose"] = "false";
                 string[] contents = File.ReadAllLines("lib/commands.txt");
                 string inputCommand = null;
-                // inputCommand collects the names of the current run, signalNum counts its case
-                // lines, tempBool2 marks that a run is open, and tempBool marks that it has ended.
-                bool tempBool = false;
-                int signalNum = 0;
-                bool tempBool2 = false;
+                // inputCommand collects the names of the current run, caseCount counts its case
+                // lines, runOpen marks that a run is open, and runEnded marks that it has ended.
+                bool runEnded = false;
+                int caseCount = 0;
+                bool runOpen = false;
                 foreach (string line in contents)
                 {
                     // Take(6) is used because Substring would throw on lines shorter than six
@@ -64,36 +64,35 @@ namespace Ralranex
                     string first6 = new string(line.Take(6).ToArray());
                     if (first6 == "case \"")
                     {
-                        tempBool2 = true;
-                        string temp1 = line;
+                        runOpen = true;
                         // Strips the leading case " (six characters) and the trailing ": (two), so
                         // case "open mail": yields open mail.
-                        temp1 = line.Substring(6);
-                        temp1 = temp1.Remove(temp1.Length - 2, 2);
-                        if (signalNum == 0)
+                        string caseName = line.Substring(6);
+                        caseName = caseName.Remove(caseName.Length - 2, 2);
+                        if (caseCount == 0)
                         {
-                            inputCommand = temp1;
+                            inputCommand = caseName;
                         }
-                        if (signalNum > 0)
+                        if (caseCount > 0)
                         {
-                            inputCommand = inputCommand + " | " + temp1;
+                            inputCommand = inputCommand + " | " + caseName;
                         }
-                        signalNum++;
+                        caseCount++;
                     }
                     // The first non-case line after a run closes it, and the entry is added at
                     // once with the state reset. For example, case "hi":, then case "hello":, then
                     // a body line gives hi | hello.
-                    if (first6 != "case \"" && tempBool2 == true)
+                    if (first6 != "case \"" && runOpen == true)
                     {
-                        tempBool = true;
+                        runEnded = true;
                     }
-                    if (tempBool == true && tempBool2 == true)
+                    if (runEnded == true && runOpen == true)
                     {
                         commandsList.Items.Add(inputCommand);
                         inputCommand = null;
-                        tempBool2 = false;
-                        signalNum = 0;
-                        tempBool = false;
+                        runOpen = false;
+                        caseCount = 0;
+                        runEnded = false;
                     }
                 }
             }
@@ -110,52 +109,50 @@ namespace Ralranex
             commandsList.Items.Clear();
             string[] contents = File.ReadAllLines("lib/commands.txt");
             string inputCommand = null;
-            bool tempBool = false;
-            int signalNum = 0;
-            bool tempBool2 = false;
+            bool runEnded = false;
+            int caseCount = 0;
+            bool runOpen = false;
             foreach (string line in contents)
             {
                 string first6 = new string(line.Take(6).ToArray());
                 if (first6 == "case \"")
                 {
-                    tempBool2 = true;
-                    string temp1 = line;
-                    temp1 = line.Substring(6);
-                    temp1 = temp1.Remove(temp1.Length - 2, 2);
-                    if (signalNum == 0)
+                    runOpen = true;
+                    string caseName = line.Substring(6);
+                    caseName = caseName.Remove(caseName.Length - 2, 2);
+                    if (caseCount == 0)
                     {
-                        inputCommand = temp1;
+                        inputCommand = caseName;
                     }
-                    if (signalNum > 0)
+                    if (caseCount > 0)
                     {
-                        inputCommand = inputCommand + " | " + temp1;
+                        inputCommand = inputCommand + " | " + caseName;
                     }
-                    signalNum++;
+                    caseCount++;
                 }
-                if (first6 != "case \"" && tempBool2 == true)
+                if (first6 != "case \"" && runOpen == true)
                 {
-                    tempBool = true;
+                    runEnded = true;
                 }
-                if (tempBool == true && tempBool2 == true)
+                if (runEnded == true && runOpen == true)
                 {
                     commandsList.Items.Add(inputCommand);
                     inputCommand = null;
-                    tempBool2 = false;
-                    signalNum = 0;
-                    tempBool = false;
+                    runOpen = false;
+                    caseCount = 0;
+                    runEnded = false;
                 }
             }
             // The items are copied with ToList first, because removing from Items while
             // enumerating it directly would throw.
-            foreach (String item_loopVariable in commandsList.Items.OfType<String>().ToList())
+            foreach (String item in commandsList.Items.OfType<String>().ToList())
             {
-                String item = item_loopVariable;
-                bool flag = true;
+                bool noMatch = true;
                 if (item.Contains(searchBox.Text))
                 {
-                    flag = false;
+                    noMatch = false;
                 }
-                if (flag)
+                if (noMatch)
                 {
                     commandsList.Items.Remove(item);
                 }
@@ -193,8 +190,8 @@ namespace Ralranex
         private void remove_Click(object sender, RoutedEventArgs e)
         {
             string contents = File.ReadAllText("lib/commands.txt");
-            string oldLines = null;
-            string newLines = null;
+            string remainingText = null;
+            string caseLines = null;
             string cmdName = commandsList.SelectedItem.ToString();
             string remCmdName;
             // cmdNum is the number of names, one more than the count of | separators. For hi |
@@ -212,74 +209,71 @@ namespace Ralranex
                     remCmdName = remCmdName.Substring(2, remCmdName.Length - 2);
                     cmdName = cmdName.Substring(0, cmdName.IndexOf(" |") + 1);
                     cmdName = cmdName.Substring(0, cmdName.Length - 1);
-                    newLines = newLines + "case \"" + cmdName + "\":" + Environment.NewLine;
+                    caseLines = caseLines + "case \"" + cmdName + "\":" + Environment.NewLine;
                     cmdName = remCmdName;
                 }
                 if (i == cmdNum - 1)
                 {
-                    // The last name gets no line break, so newLines ends at the final ": of the
+                    // The last name gets no line break, so caseLines ends at the final ": of the
                     // run.
-                    newLines = newLines + "case \"" + cmdName + "\":";
+                    caseLines = caseLines + "case \"" + cmdName + "\":";
                 }
             }
-            string contents2 = File.ReadAllText("lib/commands.txt");
-            string theLoop = null;
-            string[] lines = null;
-            // Because newLines is joined with Environment.NewLine, a multi-name entry matches only
-            // if the file uses those same line breaks; otherwise theLoop stays null and the file
-            // is written back unchanged.
-            if (contents2.Contains(newLines))
+            string commandBlock = null;
+            // Because caseLines is joined with Environment.NewLine, a multi-name entry matches only
+            // if the file uses those same line breaks; otherwise commandBlock stays null and the
+            // file is written back unchanged.
+            if (contents.Contains(caseLines))
             {
-                theLoop = contents2.Substring(contents2.IndexOf(newLines));
+                commandBlock = contents.Substring(contents.IndexOf(caseLines));
                 // The text from the first match is cut just after the b of the next break;, and
                 // that b is then replaced by the whole word. This leaves the block from the first
                 // case line through break;.
-                theLoop = theLoop.Substring(0, theLoop.IndexOf("break;") + 1);
-                theLoop = theLoop.Substring(0, theLoop.Length - 1);
-                theLoop = theLoop + "break;";
+                commandBlock = commandBlock.Substring(0, commandBlock.IndexOf("break;") + 1);
+                commandBlock = commandBlock.Substring(0, commandBlock.Length - 1);
+                commandBlock = commandBlock + "break;";
             }
             // Replace removes every occurrence of that block, not just the first, before the file
             // is rewritten.
-            oldLines = theLoop == null ? contents : contents.Replace(theLoop, "");
-            File.WriteAllText("lib/commands.txt", oldLines);
+            remainingText = commandBlock == null ? contents : contents.Replace(commandBlock, "");
+            File.WriteAllText("lib/commands.txt", remainingText);
             commandsList.Items.Clear();
             // The list is rebuilt with the constructor's parsing, so it reflects the file as just
             // written.
             string[] contents3 = File.ReadAllLines("lib/commands.txt");
             string inputCommand = null;
-            bool tempBool = false;
-            int signalNum = 0;
-            bool tempBool2 = false;
+            bool runEnded = false;
+            int caseCount = 0;
+            bool runOpen = false;
             foreach (string line in contents3)
             {
                 string first6 = new string(line.Take(6).ToArray());
                 if (first6 == "case \"")
                 {
-                    tempBool2 = true;
-                    string temp1 = line;
-                    temp1 = line.Substring(6);
-                    temp1 = temp1.Remove(temp1.Length - 2, 2);
-                    if (signalNum == 0)
+                    runOpen = true;
+                    string caseName = line.Substring(6);
+                    caseName = caseName.Remove(caseName.Length - 2, 2);
+                    if (caseCount == 0)
                     {
-                        inputCommand = temp1;
+                        inputCommand = caseName;
                     }
-                    if (signalNum > 0)
+                    if (caseCount > 0)
                     {
-                        inputCommand = inputCommand + " | " + temp1;
+                        inputCommand = inputCommand + " | " + caseName;
                     }
-                    signalNum++;
+                    caseCount++;
                 }
-                if (first6 != "case \"" && tempBool2 == true)
+                if (first6 != "case \"" && runOpen == true)
                 {
-                    tempBool = true;
+                    runEnded = true;
                 }
-                if (tempBool == true && tempBool2 == true)
+                if (runEnded == true && runOpen == true)
                 {
                     commandsList.Items.Add(inputCommand);
                     inputCommand = null;
-                    tempBool2 = false;
-                    signalNum = 0;
-                    tempBool = false;
+                    runOpen = false;
+                    caseCount = 0;
+                    runEnded = false;
                 }
             }
         }
