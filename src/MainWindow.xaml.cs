@@ -633,7 +633,6 @@ namespace Ralranex
                         try
                         {
                             object ores = o.GetType().InvokeMember("DynamicCode", BindingFlags.InvokeMethod, null, o, args);
-                            DateTime? curTime = ores as DateTime?;
                             if (Globals.debugCheck == "1")
                             {
                                 System.Windows.MessageBox.Show("Result:\r\n\r\n" + ores.ToString(), "Ralranex Command Compiler");
@@ -776,7 +775,6 @@ namespace Ralranex
                         try
                         {
                             object ores = o.GetType().InvokeMember("DynamicCode", BindingFlags.InvokeMethod, null, o, args);
-                            DateTime? curTime = ores as DateTime?;
                             if (Globals.debugCheck == "1")
                             {
                                 System.Windows.MessageBox.Show("Result:\r\n\r\n" + ores.ToString(), "Ralranex Command Compiler");
@@ -1329,14 +1327,13 @@ namespace Ralranex
 
             if (Globals.modDelString != null)
             {
-                string oldPath = commandsBeforeSave;
-                string newPath = oldPath.Replace(Globals.modDelString, "");
+                string commandsWithoutOpened = commandsBeforeSave.Replace(Globals.modDelString, "");
 
-                File.WriteAllText("lib/commands.txt", newPath);
+                File.WriteAllText("lib/commands.txt", commandsWithoutOpened);
                 Globals.modDelString = null;
             }
 
-            List<string> keywords_ListCon = Enumerable.Cast<string>(keywords_List.Items).ToList(); ;
+            List<string> keywords_ListCon = Enumerable.Cast<string>(keywords_List.Items).ToList();
             List<string> actions_ListCon = Enumerable.Cast<string>(actions_List.Items).ToList();
             int i = 0;
             int iTwo = 0;
